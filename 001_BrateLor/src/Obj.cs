@@ -123,34 +123,34 @@ public class Obj : MonoBehaviour
 
                     // buraya bütün itemlerin falseye çekmek lanm
 
-                    playerRay.item2.SetActive(false);
-                    playerRay.item3.SetActive(false);
-                    playerRay.item4.SetActive(false);
+                    if (playerRay.item2 != null) playerRay.item2.SetActive(false);
+                    if (playerRay.item3 != null) playerRay.item3.SetActive(false);
+                    if (playerRay.item4 != null) playerRay.item4.SetActive(false);
                 }
                 if (playerRay.InventoryCount == 2)
                 {
                     playerRay.Item2Btn.GetComponent<Image>().sprite = nowicons;
                     playerRay.item2 = this.gameObject;
-                    playerRay.item1.SetActive(false);
-                    playerRay.item3.SetActive(false);
-                    playerRay.item4.SetActive(false);
+                    if (playerRay.item1 != null) playerRay.item1.SetActive(false);
+                    if (playerRay.item3 != null) playerRay.item3.SetActive(false);
+                    if (playerRay.item4 != null) playerRay.item4.SetActive(false);
 
                 }
                 if (playerRay.InventoryCount == 3)
                 {
                     playerRay.Item3Btn.GetComponent<Image>().sprite = nowicons;
                     playerRay.item3 = this.gameObject;
-                    playerRay.item1.SetActive(false);
-                    playerRay.item2.SetActive(false);
-                    playerRay.item4.SetActive(false);
+                    if (playerRay.item1 != null) playerRay.item1.SetActive(false);
+                    if (playerRay.item2 != null) playerRay.item2.SetActive(false);
+                    if (playerRay.item4 != null) playerRay.item4.SetActive(false);
                 }
                 if (playerRay.InventoryCount == 4)
                 {
                     playerRay.Item4Btn.GetComponent<Image>().sprite = nowicons;
                     playerRay.item4 = this.gameObject;
-                    playerRay.item1.SetActive(false);
-                    playerRay.item2.SetActive(false);
-                    playerRay.item3.SetActive(false);
+                    if (playerRay.item1 != null) playerRay.item1.SetActive(false);
+                    if (playerRay.item2 != null) playerRay.item2.SetActive(false);
+                    if (playerRay.item3 != null) playerRay.item3.SetActive(false);
                 }
                 isTake = true;
             }
