@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
@@ -68,18 +67,6 @@ namespace Tests
             Hold("Throw", 4f);
             Assert.InRange(cup.throwForceSAVED, 1400f, 1410f);
             Assert.Equal(0, player.InventoryCount);
-        }
-
-        /// <summary>The neighbour, with the camera that watches a catch, near the player.</summary>
-        Neighbor Neighbour(float x, float z, GameObject respawn)
-        {
-            Neighbor n = Make<Neighbor>("Neighbor", V(x, 1, z), typeof(Collider), typeof(Animator), typeof(NavMeshAgent), typeof(GroundCheckerRay));
-            n.player = player.gameObject;
-            n.homePoint = Make("Home", V(-100, 1, -100));
-            n.patrolPoint = new[] { Make("Patrol", V(0, 1, -100)).transform };
-            cam.gameObject.AddComponent<CatchedCam>().neighborHead = n.transform;
-            Make<GameManager>("GameManager", V(0, -50, 0)).respawnPoint = respawn.transform;
-            return n;
         }
 
         [Fact]

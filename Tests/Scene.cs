@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
@@ -66,6 +67,21 @@ namespace Tests
             player.emptyIcon = new Sprite("empty");
             player.gameObject.AddComponent<FirstPersonController>();
             return player;
+        }
+
+        /// <summary>
+        /// The neighbour at (x, 1, z) chasing the player, with the camera that watches a catch and a
+        /// GameManager that respawns the player there.
+        /// </summary>
+        protected Neighbor Neighbour(float x, float z, GameObject respawn)
+        {
+            Neighbor n = Make<Neighbor>("Neighbor", V(x, 1, z), typeof(Collider), typeof(Animator), typeof(NavMeshAgent), typeof(GroundCheckerRay));
+            n.player = player.gameObject;
+            n.homePoint = Make("Home", V(-100, 1, -100));
+            n.patrolPoint = new[] { Make("Patrol", V(0, 1, -100)).transform };
+            cam.gameObject.AddComponent<CatchedCam>().neighborHead = n.transform;
+            Make<GameManager>("GameManager", V(0, -50, 0)).respawnPoint = respawn.transform;
+            return n;
         }
 
         /// <summary>An AudioManager whose clips are named after the fields they fill.</summary>
