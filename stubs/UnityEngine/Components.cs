@@ -179,7 +179,11 @@ namespace UnityEngine
     {
         readonly Color[,] pixels;
 
-        public Texture2D(int width, int height) { pixels = new Color[width, height]; }
+        public Texture2D(string name, int width, int height)
+        {
+            this.name = name;
+            pixels = new Color[width, height];
+        }
 
         public int width => pixels.GetLength(0);
         public int height => pixels.GetLength(1);
