@@ -176,6 +176,34 @@ namespace Tests
         }
 
         [Fact]
+        public void ChaseGiveUpTimerAddsUpWhileThePlayerIsFar()
+        {
+            Audio();
+            Player();
+            Neighbor neighbour = Neighbour(0, 9, Make("Respawn", V(20, 1, 20)));
+            Engine.Step();
+            player.transform.position = V(0, 1, -200);
+            Engine.Run(4f);
+            player.transform.position = neighbour.transform.position + V(0, 0, -15);
+            Engine.Run(1f);
+            player.transform.position = V(0, 1, -200);
+            Engine.Run(3.1f);
+            Assert.Equal(Neighbor.modes.IDLE, neighbour.neighborMOD);
+        }
+
+        [Fact]
+        public void NoPickUpWhileABedHides()
+        {
+            Player();
+            Bed bed = Make<Bed>("Bed", V(50, 1, 0));
+            Obj cup = Item("Cup", 2);
+            Engine.Step();
+            bed.hide = true;
+            Press("Interact");
+            Assert.Null(cup.transform.parent);
+        }
+
+        [Fact]
         public void Job35_WalkAndLook()
         {
             Player();
