@@ -43,14 +43,13 @@ namespace UnityEngine
 
         public AnimationState this[string name] => states[name];
 
-        public void AddClip(AnimationClip clip, string newName) => states[newName] = new AnimationState { name = newName, length = clip.length };
+        public void AddClip(AnimationClip clip, string newName) => states[newName] = new AnimationState { length = clip.length };
         public void CrossFade(string animation) => current = animation;
         public bool IsPlaying(string name) => current == name;
     }
 
     public class AnimationState
     {
-        public string name;
         public float time;
         public float length;
     }

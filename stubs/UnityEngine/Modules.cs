@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's modules, not Unity's code: UI holders, a navigation agent that
 // walks straight to its destination, scenes that are only names, and the audio namespace.
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine.UI
 {

@@ -45,7 +45,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         /// <summary>Components of active objects in the scene, in the order they were made.</summary>
-        public static T[] FindObjectsOfType<T>() where T : Object => Engine.Scene().SelectMany(g => g.components.OfType<T>()).ToArray();
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.Live().SelectMany(g => g.components.OfType<T>()).ToArray();
     }
 
     public sealed class GameObject : Object
@@ -95,9 +95,9 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null) => Engine.Message(this, methodName, value);
 
-        public static GameObject Find(string name) => Engine.Scene().FirstOrDefault(g => g.name == name);
+        public static GameObject Find(string name) => Engine.Live().FirstOrDefault(g => g.name == name);
 
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.Scene().FirstOrDefault(g => g.tag == tag);
+        public static GameObject FindGameObjectWithTag(string tag) => Engine.Live().FirstOrDefault(g => g.tag == tag);
 
         /// <summary>This object and all its descendants.</summary>
         internal IEnumerable<GameObject> Tree() => new[] { this }.Concat(transform.children.ToList().SelectMany(t => t.gameObject.Tree()));

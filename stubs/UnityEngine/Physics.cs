@@ -85,8 +85,6 @@ namespace UnityEngine
     {
         int mask;
 
-        public int value { get => mask; set => mask = value; }
-
         public static implicit operator int(LayerMask layerMask) => layerMask.mask;
         public static implicit operator LayerMask(int value) => new LayerMask { mask = value };
     }
