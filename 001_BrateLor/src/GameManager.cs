@@ -14,7 +14,6 @@ public class GameManager : MonoBehaviour
     {
         FpsRaycast player = FindObjectOfType<FpsRaycast>();
         player.transform.position = respawnPoint.position;
-        player.transform.rotation = respawnPoint.rotation;
         player.playerInside = false;
         player.playerBedHide = false;
 

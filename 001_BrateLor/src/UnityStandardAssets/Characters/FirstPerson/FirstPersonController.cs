@@ -38,7 +38,8 @@ namespace UnityStandardAssets.Characters.FirstPerson
 
         void OnTriggerEnter(Collider col)
         {
-            // Trap closes on the same trigger entry.
+            // The trap closes on this same trigger entry and holds the player until it calls
+            // stuckFalser.
             if (col.GetComponent<Trap>() != null)
             {
                 stuck = true;
