@@ -100,6 +100,19 @@ namespace Tests
             Assert.True(player.GetComponent<FirstPersonController>().enabled);
             Assert.True(trap.GetComponent<Animator>().GetBool("open"));
             Assert.False(prompt.GetComponent<Image>().enabled);
+            player.playerBedHide = true;
+            Engine.Run(5f);
+            Assert.True(player.playerBedHide);
+
+            bed.neighborWaitPos = bed.transform;
+            bed.hide = true;
+            player.transform.position = neighbour.transform.position + V(0, 0, -5);
+            Engine.Run(2f);
+            Assert.True(neighbour.bedCathed);
+            GameManager manager = Object.FindObjectOfType<GameManager>();
+            manager.StartCoroutine(manager.GameRestart());
+            Engine.Run(2f);
+            Assert.False(neighbour.GetComponent<Animator>().GetBool("catch2"));
         }
 
         [Fact]

@@ -23,13 +23,17 @@ public class GameManager : MonoBehaviour
         }
         foreach (Cupboard cupboard in FindObjectsOfType<Cupboard>())
         {
+            cupboard.CancelInvoke();
             cupboard.Init();
         }
         foreach (Trap trap in FindObjectsOfType<Trap>())
         {
             trap.RemovedAllTrap();
         }
-        FindObjectOfType<Neighbor>().Init();
+        // Timers queued before the restart (a catch, a wake-up, a hit) must not fire after it.
+        Neighbor neighbor = FindObjectOfType<Neighbor>();
+        neighbor.CancelInvoke();
+        neighbor.Init();
 
         // camopen must be cleared too, or the camera locks onto the neighbour again four seconds
         // later.
