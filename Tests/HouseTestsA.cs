@@ -64,6 +64,13 @@ namespace Tests
             axe.transform.position = V(0, 1.6f, 1.5f);
             Engine.Step();
             Press("Interact");
+            Item("Cup", 1.5f);
+            Engine.Step();
+            Press("Interact");
+            Press("Interact");
+            Assert.False(coffin.GetComponent<Rigidbody>());
+            Hold("Throw", 0.1f);
+            Engine.Run(0.4f);
             Press("Interact");
             Rigidbody body = coffin.GetComponent<Rigidbody>();
             Assert.Equal("woodico", coffin.GetComponent<Obj>().iconName);

@@ -76,8 +76,12 @@ namespace Tests
             GameObject grave = Make("Grave", V(0, 1.6f, 5), typeof(Collider), typeof(Graveyard));
             Obj shovel = Item("shovel", 2, x: 1);
             Press("Interact");
-            Assert.True(grave);
             Take(shovel);
+            Take(Item("Cup", 0));
+            Press("Interact");
+            Assert.True(grave);
+            Hold("Throw", 0.1f);
+            Engine.Run(0.4f);
             Press("Interact");
             Assert.False(grave);
             Assert.Equal(1, Heard("diggingSound"));

@@ -17,7 +17,7 @@ public class AxeCoffinOpen : MonoBehaviour
     {
         // Every condition must hold in the same frame. The player is within 4 units, the ray hits
         // this object (matched by name), the axe is the moving object, and Interact is pressed.
-        if(Vector3.Distance(transform.position, player.transform.position) < 4 && player.hit.transform.name == transform.name && GameObject.Find("axe").GetComponent<Obj>().movingObj == "axe" && CnInputManager.GetButtonDown("Interact") && coffinBroke == false)
+        if(Vector3.Distance(transform.position, player.transform.position) < 4 && player.hit.transform.name == transform.name && GameObject.Find("axe")?.GetComponent<Obj>().movingObj == "axe" && CnInputManager.GetButtonDown("Interact") && coffinBroke == false)
         {
             Rigidbody rigidbody = this.gameObject.AddComponent<Rigidbody>();
             Obj obj = this.gameObject.AddComponent<Obj>();
