@@ -77,6 +77,7 @@ static class Program
         Child("Eyes", neighbour.transform, new Vector3(0, 0.5f, 0), typeof(NeighborRay));
 
         GameObject door = Make("FrontDoor", new Vector3(0, 1, -12), one, typeof(Animator), typeof(DoorStandard));
+        door.GetComponent<DoorStandard>().type = DoorStandard.TYPE.Door;
         Child("DoorPanel", door.transform, new Vector3(0, 0.5f, 0), typeof(Collider)).tag = "Door";
         door.transform.GetChild(0).localScale = new Vector3(1.5f, 3, 0.2f);
 
