@@ -105,14 +105,16 @@ namespace Tests
             LightSwitch panel = Target<LightSwitch>();
             Light[] lights = { Make<Light>("Lamp", V(0, 5, 0)), Make<Light>("Lamp", V(5, 5, 0)) };
             panel.myObject = lights.Select(l => l.transform).ToArray();
+            lights[0].enabled = false;
+            Click();
+            Engine.Run(1.5f);
+            Assert.All(lights, l => Assert.InRange(l.intensity, 1f, 1.04f));
+            Assert.True(lights[0].enabled);
             Click();
             Engine.Run(0.24f);
             Assert.All(lights, l => Assert.Equal(0.52f, l.intensity, 3));
             Engine.Run(1f);
             Assert.All(lights, l => Assert.InRange(l.intensity, -0.04f, 0f));
-            Click();
-            Engine.Run(1.5f);
-            Assert.All(lights, l => Assert.InRange(l.intensity, 1f, 1.04f));
         }
 
         [Fact]

@@ -21,7 +21,15 @@ public class LightSwitch : MonoBehaviour
 				if(((Light)myObject[0].GetComponent(typeof(Light))).enabled == true)
 					lightsOn = true;
 				else
+				{
+					// A disabled light is switched on at intensity 0, so the fade in LightsOn shows it.
 					lightsOn = false;
+					foreach(Transform child in myObject)
+					{
+						((Light)child.GetComponent(typeof(Light))).intensity = 0;
+						((Light)child.GetComponent(typeof(Light))).enabled = true;
+					}
+				}
 			}
 			else
 				Debug.LogWarning("This is not a Light! You have assigned a GameObject without a Light component to the LightSwitch script.");
