@@ -162,9 +162,9 @@ namespace Tests
             var points = new[] { V(1, 2, 3), V(4, 2, 3), V(7, 2, 3), V(9, 2, 3) };
             manager.cameraPoint = points.Select(p => Make("Point", p).transform).ToList();
             Engine.Step();
-            Assert.Equal(3, Object.FindObjectsOfType<Camera>().Select(c => c.transform.position).Intersect(points).Count());
+            Assert.Equal(2, Object.FindObjectsOfType<Camera>().Select(c => c.transform.position).Intersect(points).Count());
             Engine.Run(1f);
-            Assert.Equal(3, Object.FindObjectsOfType<Camera>().Length);
+            Assert.Equal(2, Object.FindObjectsOfType<Camera>().Length);
         }
 
         [Fact]
@@ -195,8 +195,8 @@ namespace Tests
         {
             Audio();
             Player();
-            Animator door = Anim("Door", V(0, 1.6f, 2)), locked = Anim("CellarDoor", V(10, 1.6f, 2)), chest = Anim("Chest", V(20, 1.6f, 3.2f));
-            door.tag = locked.tag = "Door";
+            Animator door = Anim("Door", V(0, 1.6f, 2)), locked = Make<Animator>("CellarDoor", V(10, 1.6f, 2)), chest = Anim("Chest", V(20, 1.6f, 3.2f));
+            door.tag = Child("Panel", locked.transform, default, typeof(Collider)).tag = "Door";
             foreach (Animator a in new[] { door, locked }) a.gameObject.AddComponent<DoorStandard>().type = DoorStandard.TYPE.Door;
             locked.GetComponent<DoorStandard>().Lockeded = true;
             chest.gameObject.AddComponent<DoorStandard>();

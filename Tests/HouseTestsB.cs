@@ -153,6 +153,8 @@ namespace Tests
             Assert.Equal((0f, stop), (n.speed, n.transform.position));
             Engine.Run(0.3f);
             Assert.True(n.speed > 0 && Vector3.Distance(agent.destination, goal) > 1);
+            Neighbour(0, -100, player.gameObject);
+            Assert.True(System.Threading.Tasks.Task.Run(() => Engine.Run(3.5f)).Wait(9000));
         }
 
         [Fact]
@@ -172,6 +174,7 @@ namespace Tests
             player.transform.position = n.transform.position + V(0, 0, 5);
             Engine.Run(1);
             Assert.Equal((0f, true, false, 1), (n.speed, n.GetComponent<Animator>().GetBool("attack"), player.GetComponent<FirstPersonController>().enabled, Heard("FreakSound")));
+            Near(V(0, 0, 1), n.transform.forward);
         }
 
         [Fact]
@@ -213,7 +216,7 @@ namespace Tests
         {
             Neighbor n = Neighbour(0, 40, player.gameObject);
             Fill(n.gameObject.AddComponent<NeighborFootStep>()).audioSource = n.gameObject.AddComponent<AudioSource>();
-            Assert.Equal(new[] { "0.02 foot1", "1.02 foot2" }, Timed(1.02f));
+            Assert.Equal(new[] { "0.02 foot1", "1.02 foot2" }, Timed(2.02f));
             n.speed = 7;
             Assert.Equal(new[] { "0.02 foot1", "0.42 foot2" }, Timed(0.42f));
             n.speed = 0;
@@ -253,7 +256,8 @@ namespace Tests
             Assert.Equal((false, 1f, true), State());
             Press("Pause");
             pause.CloseBTN();
-            Assert.Equal((false, 0f, false), State());
+            Assert.Equal((false, 1f, true), State());
+            Press("Pause");
             pause.RESPAWNBTN();
             Assert.Equal((false, 1f, true), State());
             Near(V(20, 1, 20), player.transform.position);

@@ -34,7 +34,7 @@ public class CameraManager : MonoBehaviour
                 Spawn();
                 spawn = true;
                 Spawn();
-                spawn = true;
+                spawn = false;
             }
         }
         

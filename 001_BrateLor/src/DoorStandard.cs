@@ -36,7 +36,7 @@ public class DoorStandard : MonoBehaviour
                 dist = Vector3.Distance(this.transform.position, pRay.transform.position);
 
                 // pRay.hit must refer to a valid hit, or reading its transform will fail.
-                if (dist < 3.5f && pRay.hit.transform.tag == "Door" &&
+                if (dist < 3.5f && pRay.hit.transform.tag == "Door" && pRay.hit.transform.parent == transform &&
                     CnControls.CnInputManager.GetButtonDown("Interact"))
                 {
                     if (locked)
@@ -66,9 +66,9 @@ public class DoorStandard : MonoBehaviour
             bool openBool = anim.GetBool("openDoor");
             dist = Vector3.Distance(this.transform.position, pRay.transform.position);
 
-            // Either matching the name or carrying the Door tag is enough, so a door reacts to
-            // Interact when any Door-tagged object is aimed at within 3.5 units.
-            if (dist < 3.5f && pRay.hit.transform.name == transform.name || dist < 3.5f && pRay.hit.transform.tag == "Door")
+            // Either matching the name or being this door's Door-tagged child is enough, so a door
+            // reacts to Interact only when it is aimed at within 3.5 units.
+            if (dist < 3.5f && pRay.hit.transform.name == transform.name || dist < 3.5f && pRay.hit.transform.tag == "Door" && pRay.hit.transform.parent == transform)
             {
                 if (CnControls.CnInputManager.GetButtonDown("Interact"))
                 {

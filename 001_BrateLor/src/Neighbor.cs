@@ -199,7 +199,7 @@ public class Neighbor : MonoBehaviour
                     if (t.safe)
                     {
                         // dolaba bakýyor
-                        Vector3 pos = new Vector3(this.transform.rotation.x, player.transform.rotation.y, this.transform.rotation.z);
+                        Vector3 pos = new Vector3(t.transform.position.x, this.transform.position.y, t.transform.position.z);
                         this.transform.LookAt(pos);
                         print("BEN DOĞRU NOKTAYA YÜRÜYORUM");
                         navMesh.destination = t.neighborWaitPoint.position;
@@ -367,7 +367,7 @@ public class Neighbor : MonoBehaviour
             int oldRandCount = randCount;
             randCount = Random.Range(0, patrolPoint.Length);           
 
-            if(oldRandCount != randCount)
+            if(oldRandCount != randCount || patrolPoint.Length < 2)
             {
                 if(Random.value < 0.2f)
                 {

@@ -40,6 +40,7 @@ public class NeighborFootStep : MonoBehaviour
         audioSource.PlayOneShot(foot1, 1f);
         yield return new WaitForSeconds(1f);
         audioSource.PlayOneShot(foot2, 1f);
+        yield return new WaitForSeconds(1f);
         sound = true;
     }
     IEnumerator footSoundRUN()
@@ -47,6 +48,7 @@ public class NeighborFootStep : MonoBehaviour
         audioSource.PlayOneShot(foot1, 1f);
         yield return new WaitForSeconds(0.4f);
         audioSource.PlayOneShot(foot2, 1f);
+        yield return new WaitForSeconds(0.4f);
         sound = true;
     }
 }

@@ -51,9 +51,9 @@ public class PausePanel : MonoBehaviour
     }
     public void CloseBTN()
     {
-        // Only hides the panel; time stays frozen and the controller disabled until Pause is
-        // pressed again.
         PauseObj.SetActive(false);
+        Time.timeScale = 1;
+        player.enabled = true;
     }
    public void RESPAWNBTN()
     {

@@ -51,7 +51,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
             if (neighbor.endGame)
             {
                 neighbor.transform.position = new Vector3(player.transform.position.x, player.transform.position.y - 1.5f, player.transform.position.z -1.7f);
-                neighbor.transform.LookAt(new Vector3(player.transform.rotation.x + 90, neighbor.transform.rotation.y, player.transform.rotation.z + 180));
+                neighbor.transform.LookAt(new Vector3(player.transform.position.x, neighbor.transform.position.y, player.transform.position.z));
                 player.enabled = false;
                 // Lerping toward the head at six times frame time swings the camera over smoothly
                 // instead of snapping.
