@@ -24,11 +24,11 @@ public class Neighbor : MonoBehaviour
     /// <summary>
     /// Must hold at least one point; Start and Move index it with a random value in [0, Length).
     /// </summary>
-    public Transform[] patrolPoint; // random patrol noktalarý
+    public Transform[] patrolPoint; // random patrol noktaları
     public GameObject player; // Player objesi
-    public GameObject homePoint; // Player'ýn ev noktasý
+    public GameObject homePoint; // Player'ın ev noktası
     
-    int randCount; // array rand sayýsý
+    int randCount; // array rand sayısı
     
     Cupboard[] cupboards; // Dolap scriptleri
     Bed[] beds; // Yatak scriptleri
@@ -40,19 +40,19 @@ public class Neighbor : MonoBehaviour
     public float speed; // Neighbor navmesh'e gidecek
     float playerDistance; // player ile neighbor'un mesafesi
     float playerHomeDistance; // player ile evinin mesafesi
-    float timer; // neighbor'un player'ý görmesi ve görememesi arasýndaki zaman
+    float timer; // neighbor'un player'ı görmesi ve görememesi arasındaki zaman
     
     [HideInInspector]
     public bool CupboardCatch; // polis dolapta yakalar
-    bool callNewPatrol; // new patrol spokeur enumerator çaðýr 
+    bool callNewPatrol; // new patrol spokeur enumerator çağır 
     bool hitted; // neighbor objelerle vuruluyorsa true
     bool playeratHome; // player home point'e gittiyse true
-    bool stoppedFollow; // neighbor player'a ulaþtýðýnda yapacaðý etkilenebileceði bir aksiyon
+    bool stoppedFollow; // neighbor player'a ulaştığında yapacağı etkilenebileceği bir aksiyon
     bool bedCatch; // polis yatakta yakalar
-    public bool cathed; // neighbor player yakalandý yada deðil
+    public bool cathed; // neighbor player yakalandı yada değil
     public bool bedCathed; // polis yatakta ararken pozisyonu
-    public bool endGame; // neighbor kafayý yemiþtir ve öldürür
-    bool gameRestart; // yakalandýðýnda bir kere calissin
+    public bool endGame; // neighbor kafayı yemiştir ve öldürür
+    bool gameRestart; // yakalandığında bir kere calissin
     bool catchAnim; // yakalanma anim
     bool neighborSounds; // neighbor sesleri
     public bool onGround;
@@ -146,16 +146,16 @@ public class Neighbor : MonoBehaviour
         // playerDistance.
         Move();
         Follow();
-        playerDistance = Vector3.Distance(player.transform.position, this.transform.position); // player ile neighbor arasý mesafeyi check ediyoruz
-        playerHomeDistance = Vector3.Distance(homePoint.transform.position, player.transform.position); // player ile evi arasýndaki mesafe
-        // neighbor player'ý görürse agresif hale geçiyor
+        playerDistance = Vector3.Distance(player.transform.position, this.transform.position); // player ile neighbor arası mesafeyi check ediyoruz
+        playerHomeDistance = Vector3.Distance(homePoint.transform.position, player.transform.position); // player ile evi arasındaki mesafe
+        // neighbor player'ı görürse agresif hale geçiyor
         if (playerDistance < 10f && !hitted && !playeratHome && !player.GetComponent<FpsRaycast>().playerInside && !cathed && !endGame)
         {
             // Chase starts within 10 m unless the neighbour is recovering from a hit, the player
             // is at home or hiding in a wardrobe, or a catch is already under way.
             neighborMOD = modes.FOLLOW;
         }
-        // player neighbor'a çok yakýnsa ve dolapta veya yataðýn altýnda deðilse bitir
+        // player neighbor'a çok yakınsa ve dolapta veya yatağın altında değilse bitir
         if (playerDistance < 2.7f && neighborMOD == modes.FOLLOW && !cathed && !player.GetComponent<FpsRaycast>().playerInside && !player.GetComponent<FpsRaycast>().playerBedHide)
         {           
             speed = STOP;
@@ -163,7 +163,7 @@ public class Neighbor : MonoBehaviour
             endGame = true;
             Invoke("endGameAnim", 0.1f);
         }
-        // player kendi evine geldiðinde stop etmek için kullanýlýr
+        // player kendi evine geldiğinde stop etmek için kullanılır
         if (playerHomeDistance < 23f && !stoppedFollow && !playeratHome & neighborMOD == modes.FOLLOW)
         {
           
@@ -172,7 +172,7 @@ public class Neighbor : MonoBehaviour
             speed = STOP;
             Invoke("STOPFOLLOW", 2f);
         }
-        // evin stop etme boolean'larýný yeniliyorum
+        // evin stop etme boolean'larını yeniliyorum
         else if(stoppedFollow)
         {
             stoppedFollow = playeratHome = false;
@@ -190,15 +190,15 @@ public class Neighbor : MonoBehaviour
         }
         else if (neighborMOD == modes.FOLLOW && player.GetComponent<FpsRaycast>().playerInside && playerDistance < 9f && playerDistance < 4f)
         {
-         // player dolapta saklýk durumda iken neighbor 4 metreye yaklaþtýðý takdirde
-         // dolaba gidip, dolap açýlýnca haa lan seni buldum diyecek        
+         // player dolapta saklık durumda iken neighbor 4 metreye yaklaştığı takdirde
+         // dolaba gidip, dolap açılınca haa lan seni buldum diyecek        
                 cathed = true;
                 speed = WALK_SPEED;
                 foreach (Cupboard t in cupboards)
                 {
                     if (t.safe)
                     {
-                        // dolaba bakýyor
+                        // dolaba bakıyor
                         Vector3 pos = new Vector3(t.transform.position.x, this.transform.position.y, t.transform.position.z);
                         this.transform.LookAt(pos);
                         print("BEN DOĞRU NOKTAYA YÜRÜYORUM");
@@ -326,7 +326,7 @@ public class Neighbor : MonoBehaviour
         AudioManager.Instance.audioSource.Play();
     }
     /// <summary>
-    /// IDLE modda evin etrafýnda don
+    /// IDLE modda evin etrafında don
     /// </summary>
 
     void Move()

@@ -11,18 +11,18 @@ public class Obj : MonoBehaviour
 {
     public Transform player; // player transform 
     public Transform playerCam; // player kamera transform
-    public string iconName; // bir obje iþlenirse inventoryw eklenmesi için ismi belirleniyor
+    public string iconName; // bir obje işlenirse inventoryw eklenmesi için ismi belirleniyor
     [HideInInspector]
-    public float throwForceSAVED; // Objeyi Throw tuþuna bastýðýn kadar bastikkmaca atan kuvkvvet
-    bool hasPlayer; // eðer player objeye yakin ise true
+    public float throwForceSAVED; // Objeyi Throw tuşuna bastığın kadar bastikkmaca atan kuvkvvet
+    bool hasPlayer; // eğer player objeye yakin ise true
     Sprite nowicons; // inventoryynforceden gelen iconlar
     [HideInInspector]
-    public bool beingCarried; // eger player boleye bakýyorsa ve eðer 5f metreden fazlaysa vs true
+    public bool beingCarried; // eger player boleye bakıyorsa ve eğer 5f metreden fazlaysa vs true
     public int dmg;
     bool touched;
     GameObject placeHolder;
     public string movingObj;
-    FpsRaycast playerRay; // raycast scriptin referans alýnmasý gerk
+    FpsRaycast playerRay; // raycast scriptin referans alınması gerk
     bool isTake;
     [HideInInspector]
     public bool throwded;
@@ -38,8 +38,8 @@ public class Obj : MonoBehaviour
         isTake = false;
         placeHolder = GameObject.Find("placeHolder");
         playerRay = FindObjectOfType<FpsRaycast>();
-        player = GameObject.Find("Player").GetComponent<Transform>(); // player deðiþkenine player transformunu ata 
-        playerCam = GameObject.Find("Main Camera").GetComponent<Transform>();//playercam deðiþkenine player kampyyyayayaaayraanýn transformuna ata
+        player = GameObject.Find("Player").GetComponent<Transform>(); // player değişkenine player transformunu ata 
+        playerCam = GameObject.Find("Main Camera").GetComponent<Transform>();//playercam değişkenine player kampyyyayayaaayraanın transformuna ata
         beds = FindObjectsOfType<Bed>();
     }
     void Update()
@@ -61,7 +61,7 @@ public class Obj : MonoBehaviour
                 bedHide = false;
             }
         }
-        // eðer objeden player 3.5 mesafede ise distancelarýn.magnitudelarý 3.5 olmalý
+        // eğer objeden player 3.5 mesafede ise distanceların.magnitudeları 3.5 olmalı
 
         float distance = Vector3.Distance(this.gameObject.transform.position, player.position);
         if (distance <= 3.5f)
@@ -82,17 +82,17 @@ public class Obj : MonoBehaviour
                 return;
             }
 
-            GetComponent<Rigidbody>().isKinematic = true; // objeyi kinematic yapýyorum
-            transform.parent = playerCam; // objeyi player^ýn cam objesinin içne ekliyorum
-            beingCarried = true; // yani kameranýn içinde oldua için obje kinematic ve playerýn camyneýn transformunun child'ý o yüzden kameyrayla beraber hareket ediyor
-            transform.position = placeHolder.transform.position; // Obje player kameranýn child'ý olunca onconun pozisyonuna denk geliyor pozisyonunu sabitleliyorum playercam.position diyemiyorum çünkü sapýtýyor
-            playerRay.InventoryCount++; // inventoryCountu arttýrýyorum
+            GetComponent<Rigidbody>().isKinematic = true; // objeyi kinematic yapıyorum
+            transform.parent = playerCam; // objeyi player^ın cam objesinin içne ekliyorum
+            beingCarried = true; // yani kameranın içinde oldua için obje kinematic ve playerın camyneın transformunun child'ı o yüzden kameyrayla beraber hareket ediyor
+            transform.position = placeHolder.transform.position; // Obje player kameranın child'ı olunca onconun pozisyonuna denk geliyor pozisyonunu sabitleliyorum playercam.position diyemiyorum çünkü sapıtıyor
+            playerRay.InventoryCount++; // inventoryCountu arttırıyorum
 
-            for (int i = 0; i < playerRay.icons.Length; i++)// tüm iconlarý çek
+            for (int i = 0; i < playerRay.icons.Length; i++)// tüm iconları çek
             {
-                if (playerRay.icons[i].name == iconName)// eðer icon ismi ile eþleþiyorsa
+                if (playerRay.icons[i].name == iconName)// eğer icon ismi ile eşleşiyorsa
                 {
-                    nowicons = playerRay.icons[i]; //nowicons degiskeni = hangi iconsa onun isimine eþitle
+                    nowicons = playerRay.icons[i]; //nowicons degiskeni = hangi iconsa onun isimine eşitle
 
                 }
             }
@@ -116,10 +116,10 @@ public class Obj : MonoBehaviour
 
                 }
 
-                if (playerRay.InventoryCount == 1)//eðer odun okýncount = 1 ise neredede 
+                if (playerRay.InventoryCount == 1)//eğer odun okıncount = 1 ise neredede 
                 {
-                    playerRay.Item1Btn.GetComponent<Image>().sprite = nowicons; // item1 in image'ýna = nowicons(daha önceden arraylardan çektik) yaptýk
-                    playerRay.item1 = this.gameObject; // item1 this objesi oluyor önceden bu item1 objesi boþtu fakat varit yaptýðýma için ve switch ile bu deðiþkeni item1'e atayabiliyorum
+                    playerRay.Item1Btn.GetComponent<Image>().sprite = nowicons; // item1 in image'ına = nowicons(daha önceden arraylardan çektik) yaptık
+                    playerRay.item1 = this.gameObject; // item1 this objesi oluyor önceden bu item1 objesi boştu fakat varit yaptığıma için ve switch ile bu değişkeni item1'e atayabiliyorum
 
                     // buraya bütün itemlerin falseye çekmek lanm
 
@@ -155,15 +155,15 @@ public class Obj : MonoBehaviour
                 isTake = true;
             }
         }
-        if (beingCarried) // eðer beingCarried true ise objeyi atmak suretiyle falan karþýlaþtýrma
+        if (beingCarried) // eğer beingCarried true ise objeyi atmak suretiyle falan karşılaştırma
         {
-            movingObj = transform.name; // movingObje objenin ismine eþitle landdaa
+            movingObj = transform.name; // movingObje objenin ismine eşitle landdaa
 
             if (touched)
             {
-                GetComponent<Rigidbody>().isKinematic = false; // objeyi kinematic yapmayý göþündükklelrleesdfsdgg
-                transform.parent = null; // kameranýn childrenýný sildik objenin lan
-                beingCarried = false; // bunu false yapýyoruz lan objenissjgfgggg
+                GetComponent<Rigidbody>().isKinematic = false; // objeyi kinematic yapmayı göşündükklelrleesdfsdgg
+                transform.parent = null; // kameranın childrenını sildik objenin lan
+                beingCarried = false; // bunu false yapıyoruz lan objenissjgfgggg
                 touched = false;
                 // The slot to clear is taken from InventoryCount, which assumes the carried item
                 // sits in the last filled slot.
@@ -211,14 +211,14 @@ public class Obj : MonoBehaviour
 
             if (CnInputManager.GetButtonUp("Throw"))
             {
-                GetComponent<Rigidbody>().isKinematic = false; // objeyi kinematic yapmayý göþündükklelrleesdfsdgg
-                transform.parent = null; // kameranýn childrenýný sildik objenin lan
-                beingCarried = false; // bunu false yapýyoruz lan objenissjgfgggg
+                GetComponent<Rigidbody>().isKinematic = false; // objeyi kinematic yapmayı göşündükklelrleesdfsdgg
+                transform.parent = null; // kameranın childrenını sildik objenin lan
+                beingCarried = false; // bunu false yapıyoruz lan objenissjgfgggg
                 GetComponent<Rigidbody>().AddForce(playerCam.forward * throwForce);
                 throwForceSAVED = throwForce;
                 // Charge restarts from zero for the next throw; the value used is kept in
                 // throwForceSAVED for the neighbour's collision check.
-                throwForce = 0; // kafadan atýyoruz yapýyorum
+                throwForce = 0; // kafadan atıyoruz yapıyorum
                 throwded = true;
                 if (playerRay.InventoryCount == 1)
                 {
@@ -279,17 +279,17 @@ public class Obj : MonoBehaviour
             throwForce += Time.deltaTime * 500;
         }
     }
-    // dolaba gittiðinde, baþka secret item seçtiðinde iteme eþleþmemesi için
+    // dolaba gittiğinde, başka secret item seçtiğinde iteme eşleşmemesi için
 	public void OBJREMOVED()
 	{
         
-        GetComponent<Rigidbody>().isKinematic = false; // objeyi kinematic yapmayý göþündükklelrleesdfsdgg
-        transform.parent = null; // kameranýn childrenýný sildik objenin lan
-        beingCarried = false; // bunu false yapýyoruz lan objenissjgfgggg
+        GetComponent<Rigidbody>().isKinematic = false; // objeyi kinematic yapmayı göşündükklelrleesdfsdgg
+        transform.parent = null; // kameranın childrenını sildik objenin lan
+        beingCarried = false; // bunu false yapıyoruz lan objenissjgfgggg
         GetComponent<Rigidbody>().AddForce(playerCam.forward * throwForce);
         throwded = true;
         throwForceSAVED = throwForce;
-        throwForce = 0; // kafadan atýyoruz yapýyorum
+        throwForce = 0; // kafadan atıyoruz yapıyorum
         if (playerRay.InventoryCount == 1)
         {
             playerRay.Item1Btn.GetComponent<Image>().sprite = playerRay.emptyIcon;
