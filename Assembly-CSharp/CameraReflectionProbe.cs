@@ -10,11 +10,7 @@ public class CameraReflectionProbe : MonoBehaviour
 		Vector3 position = transform.position;
 		// Mirrors the camera height across y = 0, e.g. a camera at 4 puts the probe at -4.
 		position.y = -cam.transform.position.y;
-		transform.position = position;
-		position = transform.position;
 		position.x = cam.transform.position.x;
-		transform.position = position;
-		position = transform.position;
 		position.z = cam.transform.position.z;
 		transform.position = position;
 	}

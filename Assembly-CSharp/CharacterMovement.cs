@@ -9,7 +9,7 @@ public class CharacterMovement : MonoBehaviour
 	
 	void Start()
 	{
-		controller = (CharacterController)transform.GetComponent(typeof(CharacterController));
+		controller = GetComponent<CharacterController>();
 	}
 	
 	void Update()
@@ -53,8 +53,7 @@ public class CharacterMovement : MonoBehaviour
 		else
 		{
 			if(Input.GetKey("w")){
-				Vector3 moveOnAir;
-				moveOnAir = transform.TransformDirection(0,0,1);
+				Vector3 moveOnAir = transform.TransformDirection(0,0,1);
 				// In the air only forward control exists, at two thirds of walking speed.
 				controller.Move(moveOnAir*Time.deltaTime*speed/1.5f);
 			}

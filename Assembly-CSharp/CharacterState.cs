@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public enum CharacterState : int
+public enum CharacterState
 {
 	Idle = 0,
 	Walking = 1,

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-[global::System.Serializable]
+[System.Serializable]
 [ExecuteInEditMode]
 public class LightShaftScaling : MonoBehaviour
 {
@@ -83,50 +83,40 @@ public class LightShaftScaling : MonoBehaviour
 			}
 			else
 			{
-				MaxDistance = LightSource.GetComponent<Light>().range;
+				MaxDistance = LightSource.range;
 			}
 		}
 		if (!StaticLightShafts)
 		{
-			RaycastHit hit = default(RaycastHit);
-			Vector3 direction = transform.forward;
+			RaycastHit hit;
 			// The z scale becomes the hit distance: a hit at 3.5 gives z = 3.5, and no hit gives
 			// MaxDistance.
-			if (Physics.Raycast(transform.position, direction, out hit, MaxDistance, hitLayer))
+			if (Physics.Raycast(transform.position, transform.forward, out hit, MaxDistance, hitLayer))
 			{
-				float hitDistance = hit.distance;
 				Vector3 new_scale = transform.localScale;
-				float value = hitDistance;
-				new_scale.z = value;
+				new_scale.z = hit.distance;
 				transform.localScale = new_scale;
 			}
 			else
 			{
-				float value2 = MaxDistance;
 				Vector3 local_scale = transform.localScale;
-				float value3 = value2;
-				local_scale.z = value3;
+				local_scale.z = MaxDistance;
 				transform.localScale = local_scale;
 			}
 		}
 		else if (!isCasted)
 		{
-			RaycastHit hit2 = default(RaycastHit);
-			Vector3 direction2 = transform.forward;
-			if (Physics.Raycast(transform.position, direction2, out hit2, MaxDistance, hitLayer))
+			RaycastHit hit2;
+			if (Physics.Raycast(transform.position, transform.forward, out hit2, MaxDistance, hitLayer))
 			{
-				float hitDistance2 = hit2.distance;
 				Vector3 new_scale2 = transform.localScale;
-				float value4 = hitDistance2;
-				new_scale2.z = value4;
+				new_scale2.z = hit2.distance;
 				transform.localScale = new_scale2;
 			}
 			else
 			{
-				float value5 = MaxDistance;
 				Vector3 local_scale2 = transform.localScale;
-				float value6 = value5;
-				local_scale2.z = value6;
+				local_scale2.z = MaxDistance;
 				transform.localScale = local_scale2;
 			}
 			isCasted = true;
@@ -149,10 +139,9 @@ public class LightShaftScaling : MonoBehaviour
 
 	public virtual void ColorSampler()
 	{
-		RaycastHit hit = default(RaycastHit);
-		Vector3 direction = -transform.forward;
+		RaycastHit hit;
 		// Casts backwards, toward the surface behind the shaft.
-		if (!Physics.Raycast(transform.position, direction, out hit, SampleDistance))
+		if (!Physics.Raycast(transform.position, -transform.forward, out hit, SampleDistance))
 		{
 			return;
 		}
@@ -201,7 +190,7 @@ public class LightShaftScaling : MonoBehaviour
 			// The player's yaw is negated here, or left as is when inverseBillboard is set, plus
 			// offset, and added to the base z angle. With yaw 30 and offset 0, z becomes base z −
 			// 30.
-			newRot.eulerAngles = new Vector3(cRot.eulerAngles.x, cRot.eulerAngles.y, cRot.eulerAngles.z + (0f - newRot.eulerAngles.y + offset));
+			newRot.eulerAngles = new Vector3(cRot.eulerAngles.x, cRot.eulerAngles.y, cRot.eulerAngles.z + (-newRot.eulerAngles.y + offset));
 		}
 		else
 		{

@@ -16,9 +16,9 @@ public class LightSwitch : MonoBehaviour
 		// Only the first light decides the starting on/off state.
 		if(myObject[0])
 		{
-			if((Light)myObject[0].GetComponent(typeof(Light)))
+			if(myObject[0].GetComponent<Light>())
 			{
-				if(((Light)myObject[0].GetComponent(typeof(Light))).enabled == true)
+				if(myObject[0].GetComponent<Light>().enabled == true)
 					lightsOn = true;
 				else
 				{
@@ -26,8 +26,8 @@ public class LightSwitch : MonoBehaviour
 					lightsOn = false;
 					foreach(Transform child in myObject)
 					{
-						((Light)child.GetComponent(typeof(Light))).intensity = 0;
-						((Light)child.GetComponent(typeof(Light))).enabled = true;
+						child.GetComponent<Light>().intensity = 0;
+						child.GetComponent<Light>().enabled = true;
 					}
 				}
 			}
@@ -44,12 +44,12 @@ public class LightSwitch : MonoBehaviour
 		
 		// A light already at 0 while lightsOn is true, or at maxIntensity while false, gets no
 		// fade.
-		if(lightsOn == true && ((Light)myObject[0].GetComponent(typeof(Light))).intensity > 0)
+		if(lightsOn == true && myObject[0].GetComponent<Light>().intensity > 0)
 		{
 			lightsOn = false;
 			StartCoroutine(LightsOff());
 		}
-		else if(lightsOn == false && ((Light)myObject[0].GetComponent(typeof(Light))).intensity < maxIntensity)
+		else if(lightsOn == false && myObject[0].GetComponent<Light>().intensity < maxIntensity)
 		{
 			lightsOn = true;
 			StartCoroutine(LightsOn());
@@ -63,10 +63,10 @@ public class LightSwitch : MonoBehaviour
 		{
 			foreach(Transform child in myObject)
 			{
-				((Light)child.GetComponent(typeof(Light))).intensity -= speed * Time.deltaTime;
+				child.GetComponent<Light>().intensity -= speed * Time.deltaTime;
 				// The fade ends when any one light reaches the limit, so lights starting at other
 				// levels stop short of it.
-				if(((Light)child.GetComponent(typeof(Light))).intensity <= 0)
+				if(child.GetComponent<Light>().intensity <= 0)
 				{
 					endLoop = true;
 				}
@@ -82,8 +82,8 @@ public class LightSwitch : MonoBehaviour
 		{
 			foreach(Transform child in myObject)
 			{
-				((Light)child.GetComponent(typeof(Light))).intensity += speed * Time.deltaTime;
-				if(((Light)child.GetComponent(typeof(Light))).intensity >= maxIntensity)
+				child.GetComponent<Light>().intensity += speed * Time.deltaTime;
+				if(child.GetComponent<Light>().intensity >= maxIntensity)
 				{
 					endLoop = true;
 				}

@@ -9,8 +9,7 @@ public class MathG : MonoBehaviour
 	/// </summary>
 	public static float Percentage(float goal, float target, bool round)
 	{
-		float percentage = default(float);
-		percentage = goal / target * 100f;
+		float percentage = goal / target * 100f;
 		if (round)
 		{
 			percentage = Mathf.Round(percentage);

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public enum MovementTransferOnJump : int
+public enum MovementTransferOnJump
 {
 	None = 0,
 	InitTransfer = 1,

@@ -1,7 +1,7 @@
 using System;
 
 [Serializable]
-public enum SortingMode : int
+public enum SortingMode
 {
 	Default = 0,
 	Perspective = 1,
