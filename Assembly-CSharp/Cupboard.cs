@@ -30,7 +30,7 @@ public class Cupboard : MonoBehaviour
     {
         // OnTriggerStay sets safe on each physics step while the player is inside, and
         // OnTriggerExit clears it.
-        if (col.GetComponent<Collider>().tag == "Player")
+        if (col.tag == "Player")
         {
             safe = true;
         }
@@ -38,7 +38,7 @@ public class Cupboard : MonoBehaviour
 
     private void OnTriggerExit(Collider col)
     {
-        if (col.GetComponent<Collider>().tag == "Player")
+        if (col.tag == "Player")
         {
             safe = false;
         }
@@ -102,8 +102,8 @@ public class Cupboard : MonoBehaviour
 
     void hideCLose()
     {
-        player.GetComponent<FpsRaycast>().playerBedHide = false;
-        player.GetComponent<FpsRaycast>().playerInside = false;
+        player.playerBedHide = false;
+        player.playerInside = false;
 
     }
 }

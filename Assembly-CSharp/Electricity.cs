@@ -4,7 +4,7 @@ public class Electricity : MonoBehaviour
 {
     public FpsRaycast player;
     public bool electricity;
-    UnityStandardAssets.Characters.FirstPerson.FirstPersonController playerDist;
+    UnityStandardAssets.Characters.FirstPerson.FirstPersonController fpsController;
     Animator anim;
 
     public static Electricity Instance;
@@ -15,7 +15,7 @@ public class Electricity : MonoBehaviour
         // The first Electricity to start becomes Instance; later ones keep running but are never
         // reachable through it.
         if (Instance == null) { Instance = this; }
-        playerDist = FindObjectOfType<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
+        fpsController = FindObjectOfType<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
         anim = GetComponent<Animator>();
         // Power starts on and the animator is set to match, so the flag and the switch animation
         // begin in the same state.
@@ -26,7 +26,7 @@ public class Electricity : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float dist = Vector3.Distance(this.transform.position, playerDist.GetComponent<Transform>().position);
+        float dist = Vector3.Distance(this.transform.position, fpsController.GetComponent<Transform>().position);
 
         // The switch reacts within five units only when the raycast hit shares this object's name;
         // each press flips power and plays the matching on or off sound.

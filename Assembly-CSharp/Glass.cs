@@ -20,7 +20,7 @@ public class Glass : MonoBehaviour
             // This writes to the prefab asset itself, so the copy spawned next takes this pane's
             // scale.
             brokeableGlass.transform.localScale = transform.localScale;
-            GameObject broke = Instantiate(brokeableGlass, Spawn, transform.rotation) as GameObject;
+            GameObject broke = Instantiate(brokeableGlass, Spawn, transform.rotation);
             AudioManager.Instance.PlaySound(AudioManager.Instance.breakingGlassSound);
             gameObject.SetActive(false);
                 

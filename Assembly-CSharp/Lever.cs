@@ -44,12 +44,12 @@ public class Lever : MonoBehaviour
 
         
         
-        float rayDist = Vector3.Distance(playerObj.position, transform.position);
+        float playerDist = Vector3.Distance(playerObj.position, transform.position);
 
 
 
         // Needs the player within 3 units and aiming at an object with this lever's name.
-        if (rayDist < 3 && pRay.hit.transform.name == transform.name && CnInputManager.GetButtonDown("Interact")){
+        if (playerDist < 3 && pRay.hit.transform.name == transform.name && CnInputManager.GetButtonDown("Interact")){
 
             anim.SetTrigger("open");
             move = true;

@@ -64,7 +64,7 @@ public class MyHousesc : MonoBehaviour
         {
 
 
-            Obj Chest = col.GetComponent<Collider>().gameObject.GetComponent<Obj>();
+            Obj Chest = col.GetComponent<Obj>();
 
             if (Chest != null)
             {

@@ -26,7 +26,7 @@ public class Trap : MonoBehaviour
     void OnTriggerEnter(Collider col)
     {
         // stuck keeps a trap that is already holding the player from closing again.
-        if(col.GetComponent<Collider>().tag == "Player" && stuck == false)
+        if(col.tag == "Player" && stuck == false)
         {
             stuck = true;
             anim.SetBool("open", false);

@@ -3,7 +3,7 @@ using UnityEngine;
 public class YellowKeyOpenBTN : MonoBehaviour
 {
     public FpsRaycast player;
-    private ValveController valve;
+    private ValveController valveController;
     public DoorStandard yellowDoor;
     
 
@@ -12,7 +12,7 @@ public class YellowKeyOpenBTN : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        valve = FindObjectOfType<ValveController>();
+        valveController = FindObjectOfType<ValveController>();
     }
 
     // Update is called once per frame
@@ -24,7 +24,7 @@ public class YellowKeyOpenBTN : MonoBehaviour
         if (distance < 4 && player.hit.transform.name == transform.name && CnControls.CnInputManager.GetButtonDown("Interact"))
         {
             // Without valveAccess the press only plays the error sound.
-            if (valve.valveAccess)
+            if (valveController.valveAccess)
             {
                 yellowDoor.GetComponent<Animator>().SetBool("openDoor", true);
                 AudioManager.Instance.PlaySound(AudioManager.Instance.accessSound);
