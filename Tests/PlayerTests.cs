@@ -7,11 +7,11 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs that run through the player's classes: inventory, restart, traps, beds, walking.</summary>
+    /// <summary>Tests that run through the player's classes: inventory, restart, traps, beds, walking.</summary>
     public class PlayerTests : Scene
     {
         [Fact]
-        public void Job23_PickUp()
+        public void PickUp()
         {
             Player();
             Obj cup = Item("Cup", 2), book = Item("Book", 3, "woodico");
@@ -43,7 +43,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job24_Throw()
+        public void Throw()
         {
             Player();
             Obj cup = Item("Cup", 2), book = Item("Book", 3, "woodico");
@@ -70,7 +70,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job26_RestartAfterACatch()
+        public void RestartAfterACatch()
         {
             Audio();
             Player();
@@ -116,7 +116,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job31_BearTraps()
+        public void BearTraps()
         {
             Audio();
             Player();
@@ -151,7 +151,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job34_HideUnderABed()
+        public void HideUnderABed()
         {
             Audio();
             Player();
@@ -217,7 +217,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job35_WalkAndLook()
+        public void WalkAndLook()
         {
             Player();
             Input.SetAxis("Vertical", 1);

@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>House jobs 1-12.</summary>
-    public class HouseTestsA : Scene
+    /// <summary>Round the house: sounds, doors and chests, locks, switches, cameras, windows, a portal.</summary>
+    public class HouseTests : Scene
     {
         class Effect : IEBase
         {
@@ -30,7 +30,7 @@ namespace Tests
         static string[] Sounds() => Engine.Log.Where(l => l.StartsWith("sound ")).Select(l => l[6..]).ToArray();
 
         [Fact]
-        public void Job01_Ambience()
+        public void Ambience()
         {
             var clips = "wind owls rain".Split(' ').Select(n => new AudioClip(n)).ToArray();
             var all = Enumerable.Range(0, 20).Select(_ => Make<AmbianceManager>("Ambience", V(0, 0, 0), typeof(AudioSource))).ToList();
@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_SoundEffects()
+        public void SoundEffects()
         {
             AudioManager first = Audio(), second = Audio();
             Engine.Step();
@@ -53,7 +53,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job03_AxeBreaksCoffin()
+        public void AxeBreaksCoffin()
         {
             Audio();
             Player(0, -0.5f);
@@ -82,7 +82,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_BasementDoor()
+        public void BasementDoor()
         {
             Audio();
             Player();
@@ -111,7 +111,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job05_ImageEffectBase()
+        public void ImageEffectBase()
         {
             Effect fx = Make<Effect>("Camera", V(0, 0, 0));
             var shader = new Shader("blur");
@@ -126,7 +126,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job06_ButtonGate()
+        public void ButtonGate()
         {
             Audio();
             Player();
@@ -155,7 +155,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job07_SecretCamerasPlaced()
+        public void SecretCamerasPlaced()
         {
             var manager = Make<CameraManager>("Cameras", V(0, -50, 0));
             manager.cameraObj = Engine.Prefab(Make("SecretCam", V(0, 0, 0), typeof(Camera)));
@@ -168,7 +168,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_Wardrobe()
+        public void Wardrobe()
         {
             Audio();
             Player();
@@ -191,7 +191,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job09_DoorsAndChests()
+        public void DoorsAndChests()
         {
             Audio();
             Player();
@@ -216,7 +216,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10_PowerSwitch()
+        public void PowerSwitch()
         {
             Audio();
             Player(0, -1.5f);
@@ -233,7 +233,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_WindowBreaks()
+        public void WindowBreaks()
         {
             Audio();
             GameObject pane = Make("Glass", V(0, 1, 0), typeof(Collider), typeof(Glass));
@@ -259,7 +259,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job12_DesertPortal()
+        public void DesertPortal()
         {
             Make<Collider>("Portal", V(0, 1, 5), typeof(GodesertScript)).isTrigger = true;
             Make("Crate", V(0, 1, 5), typeof(Collider));

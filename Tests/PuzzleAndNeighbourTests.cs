@@ -11,10 +11,10 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs round the house, each with its AudioManager and player: puzzles, the neighbour, menus, scenes.</summary>
-    public class HouseTestsB : Scene
+    /// <summary>Round the house, each with its AudioManager and player: puzzles, the neighbour, menus, scenes.</summary>
+    public class PuzzleAndNeighbourTests : Scene
     {
-        public HouseTestsB()
+        public PuzzleAndNeighbourTests()
         {
             Audio();
             Player();
@@ -71,7 +71,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job13_DigGrave()
+        public void DigGrave()
         {
             GameObject grave = Make("Grave", V(0, 1.6f, 5), typeof(Collider), typeof(Graveyard));
             Obj shovel = Item("shovel", 2, x: 1);
@@ -88,7 +88,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job14_ColouredKeys()
+        public void ColouredKeys()
         {
             KeyManager keys = Make<KeyManager>("Keys", default);
             keys.GreenLock = Make("GreenKeyLock", V(0, 1.6f, 2), typeof(Collider));
@@ -106,7 +106,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job15_LeverLift()
+        public void LeverLift()
         {
             Lever lever = Make<Lever>("Lever", V(0, 1.6f, 2), typeof(Collider), typeof(Animator));
             lever.pRay = player;
@@ -122,7 +122,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job16_QuestHouse()
+        public void QuestHouse()
         {
             MyHousesc house = Fill(Trigger(Make<MyHousesc>("House", V(0, 1, 20), typeof(Collider), typeof(AudioSource), typeof(SpriteRenderer))));
             var ticks = new List<string>();
@@ -141,7 +141,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job17_NeighbourPatrol()
+        public void NeighbourPatrol()
         {
             Neighbor n = Neighbour(50, 50, player.gameObject);
             n.patrolPoint = new[] { Make("P0", V(50, 1, 54)).transform, Make("P1", V(54, 1, 50)).transform };
@@ -158,7 +158,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job18_ChaseAndCatch()
+        public void ChaseAndCatch()
         {
             Neighbor n = Neighbour(0, 9, player.gameObject);
             Engine.Run(0.6f);
@@ -178,7 +178,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job19_SafeAtHome()
+        public void SafeAtHome()
         {
             Neighbor n = Neighbour(0, 9, player.gameObject);
             Engine.Step();
@@ -189,7 +189,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job20_HitTheNeighbour()
+        public void HitTheNeighbour()
         {
             Neighbor n = Neighbour(0, 40, player.gameObject);
             Animator anim = n.GetComponent<Animator>();
@@ -212,7 +212,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job21_Footsteps()
+        public void Footsteps()
         {
             Neighbor n = Neighbour(0, 40, player.gameObject);
             Fill(n.gameObject.AddComponent<NeighborFootStep>()).audioSource = n.gameObject.AddComponent<AudioSource>();
@@ -224,7 +224,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job22_NeighbourOpensDoors()
+        public void NeighbourOpensDoors()
         {
             Animator Door(float x, bool lockeded)
             {
@@ -240,7 +240,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job25_PauseMenu()
+        public void PauseMenu()
         {
             Neighbour(0, -60, Make("Respawn", V(20, 1, 20)));
             PausePanel pause = Fill(Make<PausePanel>("PausePanel", default));
@@ -266,7 +266,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job27_PowerBox()
+        public void PowerBox()
         {
             PowerBox box = Fill(Make<PowerBox>("PowerBox", V(0, 1.6f, 4), typeof(Collider)));
             Obj battery = Item("Battery", 2, x: 1);
@@ -280,7 +280,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job28_LoadingScreen()
+        public void LoadingScreen()
         {
             SceneLoader loader = Make<SceneLoader>("Loader", default, typeof(Text));
             Text text = loader.GetComponent<Text>();
@@ -296,7 +296,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job29_SecurityCamera()
+        public void SecurityCamera()
         {
             Make<Electricity>("Switch", V(30, 1, 30), typeof(Animator)).player = player;
             SecretCam eye = Trigger(Make<SecretCam>("SecretCam", V(0, 1, 20), typeof(Collider), typeof(Animator)));
@@ -315,7 +315,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job30_SpaceshipCutScene()
+        public void SpaceshipCutScene()
         {
             TeleportMain portal = Fill(Trigger(Make<TeleportMain>("Portal", V(0, 1, 20), typeof(Collider), typeof(AudioSource))));
             portal.player = player.gameObject;
@@ -328,7 +328,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job32_ValvePuzzle()
+        public void ValvePuzzle()
         {
             valve[] valves = new[] { "valve", "valve2", "valve3" }.Select((name, i) =>
             {
@@ -357,7 +357,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job33_Splash()
+        public void Splash()
         {
             Make<splashScreenLoader>("Splash", default);
             Engine.Step();

@@ -4,11 +4,11 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Part 002: clicks that reach an Activate through SendMessage, and the scripts that stand alone.</summary>
-    public class PartTests : Scene
+    /// <summary>The interaction scripts: clicks that reach an Activate through SendMessage, and the scripts that stand alone.</summary>
+    public class InteractionScriptTests : Scene
     {
         /// <summary>An ActivationScript at (0, 1, 0) looking along +z.</summary>
-        public PartTests() => Make("Eye", V(0, 1, 0), typeof(ActivationScript));
+        public InteractionScriptTests() => Make("Eye", V(0, 1, 0), typeof(ActivationScript));
 
         static void Click()
         {
@@ -35,7 +35,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job36_ClickToActivate()
+        public void ClickToActivate()
         {
             Rigidbody crate = Crate(5.6f);
             Click();
@@ -49,7 +49,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job37_ClickThroughCursor()
+        public void ClickThroughCursor()
         {
             Make<Camera>("Camera", V(0, 1, 0)).tag = "MainCamera";
             Make("Cursor", V(0, -50, 0), typeof(ActivationScriptTop));
@@ -63,7 +63,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job38_Scatter()
+        public void Scatter()
         {
             AddRandomForce crate = Target<AddRandomForce>();
             Rigidbody[] parts = { Make<Rigidbody>("Part", V(0, 2, 3)), Make<Rigidbody>("Part", V(0, 3, 3)) };
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job39_AnimationCycle()
+        public void AnimationCycle()
         {
             AnimationSwitch door = Target<AnimationSwitch>();
             Animation anim = door.gameObject.AddComponent<Animation>();
@@ -100,7 +100,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job40_LightSwitch()
+        public void LightSwitch()
         {
             LightSwitch panel = Target<LightSwitch>();
             Light[] lights = { Make<Light>("Lamp", V(0, 5, 0)), Make<Light>("Lamp", V(5, 5, 0)) };
@@ -118,7 +118,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job41_Mover()
+        public void Mover()
         {
             MoveTowards lift = Target<MoveTowards>();
             Transform gate = lift.myObject = Make("Gate", V(10, 0, 0)).transform;
@@ -135,7 +135,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job42_Spawner()
+        public void Spawner()
         {
             SpawnObject spawner = Target<SpawnObject>();
             spawner.myObject = Engine.Prefab(Make("Ball", V(0, 0, 0), typeof(Renderer))).transform;
@@ -149,7 +149,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job43_CharacterMovement()
+        public void CharacterMovement()
         {
             Make("Floor", V(0, 0, 0), typeof(Collider)).transform.localScale = V(400, 1, 400);
             Transform body = Make<CharacterMovement>("Body", V(0, 1, 0), typeof(CharacterController)).transform;
@@ -176,7 +176,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job44_Float()
+        public void Float()
         {
             Transform low = Make("Low", V(0, 10, 0), typeof(Float)).transform, high = Make("High", V(0, 20, 0), typeof(Float)).transform;
             Engine.Step();
@@ -184,7 +184,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job45_HideOnPlay()
+        public void HideOnPlay()
         {
             Renderer sign = Make<Renderer>("Sign", V(0, 0, 0), typeof(HideOnPlay));
             Engine.Step();
@@ -192,7 +192,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job46_ReflectionProbe()
+        public void ReflectionProbe()
         {
             Camera camera = Make<Camera>("Camera", V(3, 4, 5));
             CameraReflectionProbe probe = Make<CameraReflectionProbe>("Probe", V(0, 0, 0));
@@ -205,7 +205,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job47_LightShafts()
+        public void LightShafts()
         {
             LightShaftScaling shaft = Make<LightShaftScaling>("Shaft", V(0, 1, 0), typeof(Light), typeof(Renderer));
             shaft.GetComponent<Light>().range = 8;
@@ -232,7 +232,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job48_MathHelpers()
+        public void MathHelpers()
         {
             Assert.Equal((25f, 33f), (MathG.Percentage(1, 4, false), MathG.Percentage(1, 3, true)));
             Assert.Equal((4, 4), (MathG.DifferenceInt(3, 7), MathG.DifferenceInt(7, 3)));
