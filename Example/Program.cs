@@ -1,5 +1,6 @@
-// The start: plays the engine's part for the game's scripts. It builds the core of the house in
-// code, as a scene would hold it, then runs frames while it reads commands from standard input.
+// The example program: plays the engine's part for the game's scripts. It builds the core of the
+// house in code, as a scene would hold it, then runs frames while it reads commands from standard
+// input.
 using System;
 using System.Globalization;
 using System.Linq;
